@@ -23,23 +23,14 @@ namespace RenveRel.KeepWorkin
         public static string[] ReadLastRecord(DateTime date)
         {
             string[] result = null;
-            string line = "";
-            string lastLine = "";
-
-            string filePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\wdb" + date.Year + ToTwoDigits(date.Month) + ".txt";
+            string filePath = Path.Combine(Path.Combine(AppState.AppDirectory, AppState.DataFolderName), date.Year + ToTwoDigits(date.Month) + "." + AppState.ProjectExtension);
 
             try
             {
-                using (StreamReader reader = File.OpenText(filePath))
-                {
-                    while ((line = reader.ReadLine()) != null)
-                    {
-                        lastLine = line;
-                    }
-                }
-                result = lastLine.Split('|');
+                string[] lines = ReadLines(filePath);
+                result = lines[lines.Length - 1].Split('|');
             }
-            catch (FileNotFoundException)
+            catch (IOException)
             {
                 result = null;
             }
@@ -90,7 +81,7 @@ namespace RenveRel.KeepWorkin
             XmlElement item = doc.CreateElement("it");
             item.SetAttribute("dt", ToTwoDigits(date.Day));
             item.SetAttribute("tm", ToTwoDigits(time.Hour) + ToTwoDigits(time.Minute));
-            item.SetAttribute("pj", AppState.Projects.GetItem(projectIndex).Value);
+            item.SetAttribute("pj", AppState.Projects.GetAt(projectIndex).Id);
             item.SetAttribute("ev", eventType.ToString());
             item.SetAttribute("cm", comment);
             bool inserted = false;
@@ -194,7 +185,7 @@ namespace RenveRel.KeepWorkin
         {
             ArrayList months = new ArrayList();
 
-            string[] files = System.IO.Directory.GetFiles(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase));
+            string[] files = System.IO.Directory.GetFiles(Path.Combine(AppState.AppDirectory, AppState.DataFolderName));
             System.Array.Sort(files);
             string fileName = null;
 
@@ -202,13 +193,10 @@ namespace RenveRel.KeepWorkin
             {
                 fileName = System.IO.Path.GetFileName(file);
 
-                if (!fileName.StartsWith("wdb"))
+                if (!fileName.EndsWith("." + AppState.ProjectExtension))
                     continue;
 
-                if (!fileName.EndsWith(".txt"))
-                    continue;
-
-                if (fileName.Length != 13)
+                if (fileName.Length != 10)
                     continue;
 
                 ArrayList records = ReadRecords(file);
@@ -220,7 +208,7 @@ namespace RenveRel.KeepWorkin
                     totalMinutes += record.ExtraMinutes;
                 }
 
-                string[] month = { GetMonthName(fileName.Substring(7, 2)) + " " + fileName.Substring(3, 4), FormatMinutes(totalMinutes), file.ToString() };
+                string[] month = { GetMonthName(fileName.Substring(4, 2)) + " " + fileName.Substring(0, 4), FormatMinutes(totalMinutes), file.ToString() };
                 months.Add(month);
 
             }
@@ -416,15 +404,7 @@ namespace RenveRel.KeepWorkin
 
             try
             {
-                using (StreamReader stream = File.OpenText(filePath))
-                {
-                    string line;
-
-                    while ((line = stream.ReadLine()) != null)
-                    {
-                        linesArr.Add(line);
-                    }
-                }
+                linesArr.AddRange(ReadLines(filePath));
             }
             catch
             {
@@ -532,25 +512,38 @@ namespace RenveRel.KeepWorkin
             return resultTs;
         }
 
+        // reads a .kwk log as lines of the older text log: yyyy-MM-dd|HH-mm|event|comment
+        private static string[] ReadLines(string filePath)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
+            doc.Load(filePath);
+            string month = doc.DocumentElement.GetAttribute("month");
+            XmlNodeList items = doc.DocumentElement.SelectNodes("it");
+            string[] lines = new string[items.Count];
+
+            for (int i = 0; i < items.Count; i++)
+            {
+                XmlElement item = (XmlElement)items[i];
+                string time = item.GetAttribute("tm");
+
+                lines[i] = month.Substring(0, 4) + DateSeparator + month.Substring(4, 2) + DateSeparator + item.GetAttribute("dt")
+                    + Separator + time.Substring(0, 2) + DateSeparator + time.Substring(2, 2)
+                    + Separator + item.GetAttribute("ev") + Separator + item.GetAttribute("cm").Replace('|', '¦');
+            }
+
+            return lines;
+        }
+
         private static void Define_FlexibleHours()
         {
             try
             {
+                ProjectEntry project = AppState.Projects.GetAt(0);
 
-                AppConfig.LoadSettings();
-
-                string[] hoursPerDay = AppConfig.Settings.GetValues("HoursPerDay");
-                string[] sickSetting = AppConfig.Settings.GetValues("SickAsWork");
-                string[] vacationSetting = AppConfig.Settings.GetValues("VacationAsWork");
-
-                workdayLength = Convert.ToInt32(hoursPerDay[0]);
-
-                if (sickSetting[0] == "1")
-                    sickAsWork = true;
-
-                if (vacationSetting[0] == "1")
-                    vacationAsWork = true;
-
+                workdayLength = project.MinutesPerDay;
+                sickAsWork = project.IsSickAsWork;
+                vacationAsWork = project.IsVacationAsWork;
             }
             catch
             {

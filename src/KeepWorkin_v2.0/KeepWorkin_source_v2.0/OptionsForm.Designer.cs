@@ -326,7 +326,7 @@ namespace RenveRel.KeepWorkin
             }
             for (int i = 0; i < global::RenveRel.KeepWorkin.AppState.ArchivedProjects.Count; ++i)
             {
-                this.comboBoxProject.Items.Add(global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(i).name);
+                this.comboBoxProject.Items.Add(global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(i).Name);
             }
             Microsoft.WindowsCE.Forms.InputModeEditor.SetInputMode(this.textBoxProjectId, Microsoft.WindowsCE.Forms.InputMode.Numeric);
             Microsoft.WindowsCE.Forms.InputModeEditor.SetInputMode(this.textBoxHours, Microsoft.WindowsCE.Forms.InputMode.Numeric);
@@ -368,9 +368,9 @@ namespace RenveRel.KeepWorkin
 
         void comboBoxProject_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            this.textBoxProjectId.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).projectId;
-            this.textBoxHours.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).workDuration.ToString();
-            if (global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).assumeSickLeaveAsWorked)
+            this.textBoxProjectId.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).Id;
+            this.textBoxHours.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay.ToString();
+            if (global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsSickAsWork)
             {
                 this.checkBoxSick.Checked = true;
             }
@@ -378,7 +378,7 @@ namespace RenveRel.KeepWorkin
             {
                 this.checkBoxSick.Checked = false;
             }
-            if (global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).assumeVacationAsWorked)
+            if (global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsVacationAsWork)
             {
                 this.checkBoxVacation.Checked = true;
             }
@@ -386,7 +386,7 @@ namespace RenveRel.KeepWorkin
             {
                 this.checkBoxVacation.Checked = false;
             }
-            this.comboBoxBreakType.SelectedIndex = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).breakType;
+            this.comboBoxBreakType.SelectedIndex = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType;
         }
 
         void comboBoxBreakType_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -396,18 +396,18 @@ namespace RenveRel.KeepWorkin
                 this.labelBreak1.Enabled = true;
                 this.labelBreak2.Enabled = true;
                 this.textBoxBreak.Enabled = true;
-                this.textBoxBreak.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).breakDuration.ToString();
+                this.textBoxBreak.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
             }
             else
             {
                 this.labelBreak1.Enabled = false;
                 this.labelBreak2.Enabled = false;
                 this.textBoxBreak.Enabled = false;
-                this.textBoxBreak.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).breakDuration.ToString();
+                this.textBoxBreak.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
             }
             if (0 <= this.comboBoxProject.SelectedIndex)
             {
-                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).breakType = this.comboBoxBreakType.SelectedIndex;
+                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType = this.comboBoxBreakType.SelectedIndex;
             }
         }
 
@@ -417,7 +417,7 @@ namespace RenveRel.KeepWorkin
             {
                 return;
             }
-            global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).assumeSickLeaveAsWorked = this.checkBoxSick.Checked;
+            global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsSickAsWork = this.checkBoxSick.Checked;
         }
 
         void checkBoxVacation_CheckStateChanged(object sender, System.EventArgs e)
@@ -426,14 +426,14 @@ namespace RenveRel.KeepWorkin
             {
                 return;
             }
-            global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).assumeVacationAsWorked = this.checkBoxVacation.Checked;
+            global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsVacationAsWork = this.checkBoxVacation.Checked;
         }
 
         void textBoxProjectId_TextChanged(object sender, System.EventArgs e)
         {
             if (4 == this.textBoxProjectId.Text.Length)
             {
-                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).projectId = this.textBoxProjectId.Text;
+                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).Id = this.textBoxProjectId.Text;
             }
         }
 
@@ -454,7 +454,7 @@ namespace RenveRel.KeepWorkin
                 {
                     break;
                 }
-                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).workDuration = newValue;
+                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay = newValue;
                 break;
             }
         }
@@ -476,7 +476,7 @@ namespace RenveRel.KeepWorkin
                 {
                     break;
                 }
-                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetProject(this.comboBoxProject.SelectedIndex).breakDuration = newValue;
+                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes = newValue;
                 break;
             }
         }

@@ -34,7 +34,7 @@ namespace RenveRel.KeepWorkin
 		public static void LoadSettings()
 		{
 			string strDir = Path.GetDirectoryName(
-				System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+				System.Reflection.Assembly.GetExecutingAssembly().Location);
 			string strPath = Path.Combine(strDir, sConfigFile);
 			XmlDocument xDoc;
 			XmlNodeList xList;
@@ -60,7 +60,7 @@ namespace RenveRel.KeepWorkin
 		public static void SaveSetting(string key, string value)
 		{
 			string strDir = Path.GetDirectoryName(
-				System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+				System.Reflection.Assembly.GetExecutingAssembly().Location);
 			string strPath = Path.Combine(strDir, sConfigFile);
 			XmlDocument xDoc;
 

@@ -34,7 +34,7 @@ namespace RenveRel.KeepWorkin
 		internal static string ExportFolderName = "Export";
 		internal static string ProjectExtension = "kwk";
 		internal static string AppDirectory = Path.GetDirectoryName(
-			System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+			System.Reflection.Assembly.GetExecutingAssembly().Location);
 		internal static bool ShowTips = true;
 		#endregion
 
@@ -49,8 +49,8 @@ namespace RenveRel.KeepWorkin
 			string strError;
 			string[] sTip;
 
-			strPath = Path.GetDirectoryName(
-				System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\" + sTipFile;
+			strPath = Path.Combine(Path.GetDirectoryName(
+				System.Reflection.Assembly.GetExecutingAssembly().Location), sTipFile);
 			strError = string.Format("Tips data base ({0}) was not found!", sTipFile);
 
 			if(!File.Exists(strPath))

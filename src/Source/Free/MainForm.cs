@@ -379,7 +379,7 @@ namespace RenveRel.KeepWorkin
 			comboBoxProject.Items.Clear();
 			for( int i = 0; i < AppState.Projects.Count; i++ )
 			{
-				comboBoxProject.Items.Add( AppState.Projects.GetItem( i ).Code );
+				comboBoxProject.Items.Add( AppState.Projects.GetAt( i ).Name );
 			}
 
 			if( comboBoxProject.Items.Count <= 0 ) return;
