@@ -49,8 +49,7 @@ namespace RenveRel.KeepWorkin
 			string strError;
 			string[] sTip;
 
-			strPath = Path.Combine(Path.GetDirectoryName(
-				System.Reflection.Assembly.GetExecutingAssembly().Location), sTipFile);
+			strPath = Path.Combine(AppDirectory, sTipFile);
 			strError = string.Format("Tips data base ({0}) was not found!", sTipFile);
 
 			if(!File.Exists(strPath))
