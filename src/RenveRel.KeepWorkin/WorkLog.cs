@@ -152,7 +152,7 @@ namespace RenveRel.KeepWorkin
                 timeText = ToTwoDigits(time.Hour) + DateSeparator + ToTwoDigits(time.Minute);
             }
 
-            filePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\wdb" + date.Year + ToTwoDigits(date.Month) + ".txt";
+            filePath = Path.Combine(AppState.AppDirectory, "wdb" + date.Year + ToTwoDigits(date.Month) + ".txt");
 
             string line = date.Year + DateSeparator + ToTwoDigits(date.Month) + DateSeparator + ToTwoDigits(date.Day) + Separator + timeText + Separator + typeText + comment;
 

@@ -96,16 +96,19 @@ namespace RenveRel.KeepWorkin.Tests
         }
 
         [Fact]
-        public void ProOptionsPutTheEditedProjectBackIntoThePendingList()
+        public void ProOptionsShowTheChosenProjectAndPutTheEditedOneBackIntoThePendingList()
         {
             AppState.UseLegacyFiles = true;
             ProjectsForm projects = new ProjectsForm();
             Field<TextBox>(projects, "textBoxName").Text = "Site";
             Handle(projects, "menuAdd_Click");
+            AppState.PendingProjects.GetAt(0).BreakMinutes = 30;
             AppState.TipIndex = 1;
 
             OptionsForm options = new OptionsForm();
             Field<TextBox>(options, "textBoxHours").Text = "300";
+            Field<ComboBox>(options, "comboBoxProject").SelectedIndex = 0;
+            Assert.Equal("30", Field<TextBox>(options, "textBoxBreak").Text);
             Handle(options, "menuItem1_Click");
 
             Assert.Equal("Site", AppState.PendingProjects.GetAt(1).Name);

@@ -23,6 +23,18 @@ namespace RenveRel.KeepWorkin.Tests
         }
 
         [Fact]
+        public void StartKeepsAProjectFileItCannotReadAndUsesTheDefaultProject()
+        {
+            string unreadable = "<projects><project><name>Site</name></project></projects>";
+            File.WriteAllText(InFolder(AppState.ProjectFileName), unreadable);
+
+            MainForm form = new MainForm();
+
+            Assert.Equal(unreadable, File.ReadAllText(InFolder(AppState.ProjectFileName)));
+            Assert.Equal("default", AppState.Projects.GetAt(0).Name);
+        }
+
+        [Fact]
         public void ApplyWritesTheEntryWithTheProjectIdAndWithoutThePlaceholder()
         {
             MainForm form = new MainForm();

@@ -51,6 +51,8 @@ namespace RenveRel.KeepWorkin.Tests
         {
             foreach (string file in new[] { AppState.ProjectFileName, AppState.ProjectsFileName, "pro.key" })
                 File.Delete(InFolder(file));
+            foreach (string file in Directory.GetFiles(AppState.AppDirectory, "wdb*.txt"))
+                File.Delete(file);
             if (Directory.Exists(InFolder(AppState.DataFolderName)))
                 Directory.Delete(InFolder(AppState.DataFolderName), true);
             AppState.Projects = null;

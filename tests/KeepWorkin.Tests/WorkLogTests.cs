@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Xml;
 using Xunit;
@@ -50,6 +51,15 @@ namespace RenveRel.KeepWorkin.Tests
             WorkLog.SaveMonthlyXml(Day.AddDays(2), Day.AddHours(6), 0, 1, "");
 
             Assert.Empty(WorkLog.ReadRecords(MonthLog(Day)));
+        }
+
+        [Fact]
+        public void AppendLogEntryWritesTheOldTextLogBesideTheProgram()
+        {
+            Assert.True(WorkLog.AppendLogEntry(Day, Day.AddHours(9.5), 0, "a|b"));
+            Assert.True(WorkLog.AppendLogEntry(Day, Day.AddHours(9.5), 2, ""));
+
+            Assert.Equal(new[] { "2026-03-10|09-30|0|a¦b", "2026-03-10|00-00|2" }, File.ReadAllLines(InFolder("wdb202603.txt")));
         }
     }
 }

@@ -386,6 +386,7 @@ namespace RenveRel.KeepWorkin
             {
                 this.checkBoxVacation.Checked = false;
             }
+            this.textBoxBreak.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
             this.comboBoxBreakType.SelectedIndex = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType;
         }
 

@@ -157,14 +157,17 @@ namespace RenveRel.KeepWorkin
 				}
 			}
 
-			// if nothing is there save default project
+			// if nothing is there use the default project, and save it unless a file it could not read is there
 			if(Projects.Count == 0)
 			{
 				ProjectEntry def = new ProjectEntry();
 				def.Name = "default";
 				def.Id = "0000";
 				Projects.Add(def);
-				SaveProjects(Projects);
+				if(!File.Exists(strPath))
+				{
+					SaveProjects(Projects);
+				}
 			}
 
 		} // end of method
