@@ -38,7 +38,7 @@ namespace RenveRel.KeepWorkin.Tests
         public void ApplyWritesTheEntryWithTheProjectIdAndWithoutThePlaceholder()
         {
             MainForm form = new MainForm();
-            DateTime time = Field<DateTimePicker>(form, "keepTime").Value;
+            DateTime time = Field<DateTimePicker>(form, "dtpTime").Value;
 
             Handle(form, "menuApply_Click");
 
@@ -81,7 +81,7 @@ namespace RenveRel.KeepWorkin.Tests
         {
             MainForm form = new MainForm();
             ComboBox events = Field<ComboBox>(form, "comboBoxEvent");
-            DateTimePicker time = Field<DateTimePicker>(form, "keepTime");
+            DateTimePicker time = Field<DateTimePicker>(form, "dtpTime");
 
             events.SelectedIndex = 3;
             Assert.False(time.Enabled);

@@ -15,10 +15,10 @@ namespace RenveRel.KeepWorkin
 	{
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.MainMenu mainMenu;
-		private System.Windows.Forms.DateTimePicker keepEvent;
+		private System.Windows.Forms.DateTimePicker dtpDate;
 		private System.Windows.Forms.MenuItem menuApply;
 		private System.Windows.Forms.MenuItem menuSubMenu;
-		private System.Windows.Forms.DateTimePicker keepTime;
+		private System.Windows.Forms.DateTimePicker dtpTime;
 		private System.Windows.Forms.MenuItem menuOptions;
 		private System.Windows.Forms.ComboBox comboBoxEvent;
 		private System.Windows.Forms.Label labelEvent;
@@ -55,10 +55,10 @@ namespace RenveRel.KeepWorkin
 			// landscape layout for Pro
 			if( this.Size.Width > this.Size.Height && AppState.UseLegacyFiles )
 			{
-				keepTime.Width = labelProject.Width;
-				keepTime.Left = labelProject.Left;
-				keepEvent.Width = comboBoxEvent.Width;
-				keepEvent.Left = comboBoxEvent.Left;
+				dtpTime.Width = labelProject.Width;
+				dtpTime.Left = labelProject.Left;
+				dtpDate.Width = comboBoxEvent.Width;
+				dtpDate.Left = comboBoxEvent.Left;
 			}
 		}
 		
@@ -82,8 +82,8 @@ namespace RenveRel.KeepWorkin
 			this.menuAbout = new System.Windows.Forms.MenuItem();
 			this.menuSeparator = new System.Windows.Forms.MenuItem();
 			this.menuQuit = new System.Windows.Forms.MenuItem();
-			this.keepEvent = new System.Windows.Forms.DateTimePicker();
-			this.keepTime = new System.Windows.Forms.DateTimePicker();
+			this.dtpDate = new System.Windows.Forms.DateTimePicker();
+			this.dtpTime = new System.Windows.Forms.DateTimePicker();
 			this.comboBoxEvent = new System.Windows.Forms.ComboBox();
 			this.labelEvent = new System.Windows.Forms.Label();
 			this.labelProject = new System.Windows.Forms.Label();
@@ -181,28 +181,28 @@ namespace RenveRel.KeepWorkin
 			this.menuQuit.Text = "Quit";
 			this.menuQuit.Click += new System.EventHandler( this.menuQuit_Click );
 			// 
-			// keepEvent
+			// dtpDate
 			// 
-			this.keepEvent.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left 
+			this.dtpDate.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left 
 				| System.Windows.Forms.AnchorStyles.Right;
-			this.keepEvent.CustomFormat = "dd.MM.yyyy";
-			this.keepEvent.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
-			this.keepEvent.Location = new System.Drawing.Point( 77, 2 );
-			this.keepEvent.Name = "dtpDate";
-			this.keepEvent.Size = new System.Drawing.Size( 96, 23 );
-			this.keepEvent.TabIndex = 2;
-			this.keepEvent.Value = new System.DateTime( 2006, 3, 2, 0, 0, 0, 0 );
+			this.dtpDate.CustomFormat = "dd.MM.yyyy";
+			this.dtpDate.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+			this.dtpDate.Location = new System.Drawing.Point( 77, 2 );
+			this.dtpDate.Name = "dtpDate";
+			this.dtpDate.Size = new System.Drawing.Size( 96, 23 );
+			this.dtpDate.TabIndex = 2;
+			this.dtpDate.Value = new System.DateTime( 2006, 3, 2, 0, 0, 0, 0 );
 			// 
-			// keepTime
+			// dtpTime
 			// 
-			this.keepTime.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left 
+			this.dtpTime.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left 
 				| System.Windows.Forms.AnchorStyles.Right;
-			this.keepTime.CustomFormat = "HH:mm";
-			this.keepTime.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
-			this.keepTime.Location = new System.Drawing.Point( 4, 2 );
-			this.keepTime.Name = "dtpTime";
-			this.keepTime.Size = new System.Drawing.Size( 67, 23 );
-			this.keepTime.TabIndex = 1;
+			this.dtpTime.CustomFormat = "HH:mm";
+			this.dtpTime.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+			this.dtpTime.Location = new System.Drawing.Point( 4, 2 );
+			this.dtpTime.Name = "dtpTime";
+			this.dtpTime.Size = new System.Drawing.Size( 67, 23 );
+			this.dtpTime.TabIndex = 1;
 			// 
 			// comboBoxEvent
 			// 
@@ -270,8 +270,8 @@ namespace RenveRel.KeepWorkin
 			this.Controls.Add( this.labelProject );
 			this.Controls.Add( this.labelEvent );
 			this.Controls.Add( this.comboBoxEvent );
-			this.Controls.Add( this.keepTime );
-			this.Controls.Add( this.keepEvent );
+			this.Controls.Add( this.dtpTime );
+			this.Controls.Add( this.dtpDate );
 			this.Icon = ( (System.Drawing.Icon)( resources.GetObject( "$this.Icon" ) ) );
 			this.KeyPreview = true;
 			this.Menu = this.mainMenu;
@@ -324,17 +324,17 @@ namespace RenveRel.KeepWorkin
 				Label labelDate = new Label();
 				this.Controls.Add( labelDate );
 				labelDate.Size = labelProject.Size;
-				labelDate.Location = keepTime.Location;
+				labelDate.Location = dtpTime.Location;
 				labelDate.BackColor =  labelProject.BackColor;
 				
 				labelDate.Text = "Date:";
 				
 				labelProject.Text = "Time:";
 				
-				keepTime.Size = comboBoxProject.Size;
-				keepTime.Location = comboBoxProject.Location;
+				dtpTime.Size = comboBoxProject.Size;
+				dtpTime.Location = comboBoxProject.Location;
 				this.Controls.Remove( comboBoxProject );
-				keepTime.TabIndex = 3;
+				dtpTime.TabIndex = 3;
 			}
 		}
 		
@@ -360,11 +360,11 @@ namespace RenveRel.KeepWorkin
 			
 			LoadProjects();
 			
-			keepEvent.CustomFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
-			keepTime.CustomFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
-			keepEvent.Value = DateTime.Today;
-			keepTime.Value = DateTime.Now;
-			keepTime.Focus();
+			dtpDate.CustomFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
+			dtpTime.CustomFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
+			dtpDate.Value = DateTime.Today;
+			dtpTime.Value = DateTime.Now;
+			dtpTime.Focus();
 			
 			CheckToday();
 			
@@ -399,7 +399,7 @@ namespace RenveRel.KeepWorkin
 		
 		private void CheckToday()
 		{
-			string[] strToday = WorkLog.ReadLastRecord( keepEvent.Value );
+			string[] strToday = WorkLog.ReadLastRecord( dtpDate.Value );
 			if( strToday == null )
 			{
 				comboBoxEvent.SelectedIndex = 0;
@@ -413,7 +413,7 @@ namespace RenveRel.KeepWorkin
 				// start
 				case "0":
 					comboBoxEvent.SelectedIndex = 1;
-					DataTypes.DailyRecord wdToday = WorkLog.CreateRecord( strToday, keepTime.Value );
+					DataTypes.DailyRecord wdToday = WorkLog.CreateRecord( strToday, dtpTime.Value );
 					DataTypes.TimeSlot wsCurrent = (DataTypes.TimeSlot)wdToday.Periods[0];
 					
 					textBoxComments.Text = strDefaultComments + "\r\n\r\n" +
@@ -468,13 +468,13 @@ namespace RenveRel.KeepWorkin
 				// work or stop to work
 				case 0:
 				case 1:
-					keepTime.CustomFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
-					keepTime.Enabled = true;
+					dtpTime.CustomFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
+					dtpTime.Enabled = true;
 					break;
 				// the sick leave or vacation => clear time
 				default:
-					keepTime.CustomFormat = "'whole day'";
-					keepTime.Enabled = false;
+					dtpTime.CustomFormat = "'whole day'";
+					dtpTime.Enabled = false;
 					break;
 			}
 		}
@@ -575,7 +575,7 @@ namespace RenveRel.KeepWorkin
 			if( strComments.StartsWith( strDefaultComments ) ) strComments = "";
 			
 			// save the data
-			WorkLog.SaveMonthlyXml( keepEvent.Value, keepTime.Value, comboBoxProject.SelectedIndex, 
+			WorkLog.SaveMonthlyXml( dtpDate.Value, dtpTime.Value, comboBoxProject.SelectedIndex, 
 				comboBoxEvent.SelectedIndex, 
 				strComments );
 			
