@@ -294,7 +294,7 @@ namespace RenveRel.KeepWorkin
                 System.Windows.Forms.MessageBox.Show("Error occurred while loading options", "Options Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                 base.Dispose();
             }
-            if ((this.Size.Width > this.Size.Height) && !global::RenveRel.KeepWorkin.AppState.UseLegacyFiles)
+            if ((this.Size.Width > this.Size.Height) && !AppState.UseLegacyFiles)
             {
                 int verticalShift = this.labelHours1.Top - this.labelProject.Top - 3;
                 this.Controls.Remove(this.labelProject);
@@ -312,28 +312,28 @@ namespace RenveRel.KeepWorkin
 
         private void InitializeProjects()
         {
-            if (global::RenveRel.KeepWorkin.AppState.UseLegacyFiles)
+            if (AppState.UseLegacyFiles)
             {
-                AppState.CopyProjects(global::RenveRel.KeepWorkin.AppState.PendingProjects, ref global::RenveRel.KeepWorkin.AppState.ArchivedProjects);
+                AppState.CopyProjects(AppState.PendingProjects, ref AppState.ArchivedProjects);
             }
             else
             {
-                AppState.CopyProjects(global::RenveRel.KeepWorkin.AppState.Projects, ref global::RenveRel.KeepWorkin.AppState.ArchivedProjects);
+                AppState.CopyProjects(AppState.Projects, ref AppState.ArchivedProjects);
             }
-            if (global::RenveRel.KeepWorkin.AppState.ArchivedProjects.Count == 0)
+            if (AppState.ArchivedProjects.Count == 0)
             {
                 return;
             }
-            for (int i = 0; i < global::RenveRel.KeepWorkin.AppState.ArchivedProjects.Count; ++i)
+            for (int i = 0; i < AppState.ArchivedProjects.Count; ++i)
             {
-                this.comboBoxProject.Items.Add(global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(i).Name);
+                this.comboBoxProject.Items.Add(AppState.ArchivedProjects.GetAt(i).Name);
             }
             Microsoft.WindowsCE.Forms.InputModeEditor.SetInputMode(this.textBoxProjectId, Microsoft.WindowsCE.Forms.InputMode.Numeric);
             Microsoft.WindowsCE.Forms.InputModeEditor.SetInputMode(this.textBoxHours, Microsoft.WindowsCE.Forms.InputMode.Numeric);
             Microsoft.WindowsCE.Forms.InputModeEditor.SetInputMode(this.textBoxBreak, Microsoft.WindowsCE.Forms.InputMode.Numeric);
-            if (global::RenveRel.KeepWorkin.AppState.UseLegacyFiles)
+            if (AppState.UseLegacyFiles)
             {
-                this.comboBoxProject.SelectedIndex = global::RenveRel.KeepWorkin.AppState.TipIndex;
+                this.comboBoxProject.SelectedIndex = AppState.TipIndex;
             }
             else
             {
@@ -345,32 +345,32 @@ namespace RenveRel.KeepWorkin
 
         private void menuItem2_Click(object sender, System.EventArgs e)
         {
-            AppState.ReleaseProjects(ref global::RenveRel.KeepWorkin.AppState.ArchivedProjects);
+            AppState.ReleaseProjects(ref AppState.ArchivedProjects);
             this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
         }
 
         private void menuItem1_Click(object sender, System.EventArgs e)
         {
-            if (global::RenveRel.KeepWorkin.AppState.UseLegacyFiles)
+            if (AppState.UseLegacyFiles)
             {
-                AppState.ReleaseProjects(ref global::RenveRel.KeepWorkin.AppState.PendingProjects);
-                AppState.CopyProjects(global::RenveRel.KeepWorkin.AppState.ArchivedProjects, ref global::RenveRel.KeepWorkin.AppState.PendingProjects);
+                AppState.ReleaseProjects(ref AppState.PendingProjects);
+                AppState.CopyProjects(AppState.ArchivedProjects, ref AppState.PendingProjects);
             }
             else
             {
-                AppState.ReleaseProjects(ref global::RenveRel.KeepWorkin.AppState.Projects);
-                AppState.CopyProjects(global::RenveRel.KeepWorkin.AppState.ArchivedProjects, ref global::RenveRel.KeepWorkin.AppState.Projects);
-                AppState.SaveProjects(global::RenveRel.KeepWorkin.AppState.Projects);
+                AppState.ReleaseProjects(ref AppState.Projects);
+                AppState.CopyProjects(AppState.ArchivedProjects, ref AppState.Projects);
+                AppState.SaveProjects(AppState.Projects);
             }
-            AppState.ReleaseProjects(ref global::RenveRel.KeepWorkin.AppState.ArchivedProjects);
+            AppState.ReleaseProjects(ref AppState.ArchivedProjects);
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
         }
 
         void comboBoxProject_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            this.textBoxProjectId.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).Id;
-            this.textBoxHours.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay.ToString();
-            if (global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsSickAsWork)
+            this.textBoxProjectId.Text = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).Id;
+            this.textBoxHours.Text = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay.ToString();
+            if (AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsSickAsWork)
             {
                 this.checkBoxSick.Checked = true;
             }
@@ -378,7 +378,7 @@ namespace RenveRel.KeepWorkin
             {
                 this.checkBoxSick.Checked = false;
             }
-            if (global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsVacationAsWork)
+            if (AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsVacationAsWork)
             {
                 this.checkBoxVacation.Checked = true;
             }
@@ -386,8 +386,8 @@ namespace RenveRel.KeepWorkin
             {
                 this.checkBoxVacation.Checked = false;
             }
-            this.textBoxBreak.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
-            this.comboBoxBreakType.SelectedIndex = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType;
+            this.textBoxBreak.Text = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
+            this.comboBoxBreakType.SelectedIndex = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType;
         }
 
         void comboBoxBreakType_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -397,18 +397,18 @@ namespace RenveRel.KeepWorkin
                 this.labelBreak1.Enabled = true;
                 this.labelBreak2.Enabled = true;
                 this.textBoxBreak.Enabled = true;
-                this.textBoxBreak.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
+                this.textBoxBreak.Text = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
             }
             else
             {
                 this.labelBreak1.Enabled = false;
                 this.labelBreak2.Enabled = false;
                 this.textBoxBreak.Enabled = false;
-                this.textBoxBreak.Text = global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
+                this.textBoxBreak.Text = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
             }
             if (0 <= this.comboBoxProject.SelectedIndex)
             {
-                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType = this.comboBoxBreakType.SelectedIndex;
+                AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType = this.comboBoxBreakType.SelectedIndex;
             }
         }
 
@@ -418,7 +418,7 @@ namespace RenveRel.KeepWorkin
             {
                 return;
             }
-            global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsSickAsWork = this.checkBoxSick.Checked;
+            AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsSickAsWork = this.checkBoxSick.Checked;
         }
 
         void checkBoxVacation_CheckStateChanged(object sender, System.EventArgs e)
@@ -427,14 +427,14 @@ namespace RenveRel.KeepWorkin
             {
                 return;
             }
-            global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsVacationAsWork = this.checkBoxVacation.Checked;
+            AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsVacationAsWork = this.checkBoxVacation.Checked;
         }
 
         void textBoxProjectId_TextChanged(object sender, System.EventArgs e)
         {
             if (4 == this.textBoxProjectId.Text.Length)
             {
-                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).Id = this.textBoxProjectId.Text;
+                AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).Id = this.textBoxProjectId.Text;
             }
         }
 
@@ -455,7 +455,7 @@ namespace RenveRel.KeepWorkin
                 {
                     break;
                 }
-                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay = newValue;
+                AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay = newValue;
                 break;
             }
         }
@@ -477,7 +477,7 @@ namespace RenveRel.KeepWorkin
                 {
                     break;
                 }
-                global::RenveRel.KeepWorkin.AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes = newValue;
+                AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes = newValue;
                 break;
             }
         }
