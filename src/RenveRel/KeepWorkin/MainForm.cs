@@ -445,7 +445,7 @@ namespace RenveRel.KeepWorkin
 		private void menuContent_Click(object sender, System.EventArgs e)
 		{
 			string strPath = Path.Combine( AppState.AppDirectory, AppState.HelpFileName );
-			while( File.Exists( strPath ) )
+			if( File.Exists( strPath ) )
 			{
 				Process proc = new Process();
 				proc.StartInfo = new ProcessStartInfo( strPath, null );
@@ -538,10 +538,9 @@ namespace RenveRel.KeepWorkin
 		private void menuOptions_Click(object sender, System.EventArgs e)
 		{
 			Form fOptions = new OptionsForm();
-			while( fOptions.Menu != null )
+			if( fOptions.Menu != null )
 			{
 				fOptions.ShowDialog();
-				break;
 			}
 			this.Show();
 		}
@@ -550,7 +549,7 @@ namespace RenveRel.KeepWorkin
 		{
 			// open the text file
 			string strPath = Path.Combine( AppState.AppDirectory, AppState.LicenseFileName );
-			while( !File.Exists( strPath ) )
+			if( !File.Exists( strPath ) )
 			{
 				MessageBox.Show( string.Format( "The file '{0}' cannot be found in the application directory.", 
 					AppState.LicenseFileName ), 

@@ -26,10 +26,9 @@ namespace RenveRel.KeepWorkin
         {
             if (disposing)
             {
-                while (components != null)
+                if (components != null)
                 {
                     components.Dispose();
-                    break;
                 }
             }
             base.Dispose(disposing);
@@ -449,14 +448,9 @@ namespace RenveRel.KeepWorkin
             {
                 return;
             }
-            while (0 <= newValue)
+            if (0 <= newValue && newValue <= 1440)
             {
-                if (1440 < newValue)
-                {
-                    break;
-                }
                 AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay = newValue;
-                break;
             }
         }
 
@@ -471,21 +465,15 @@ namespace RenveRel.KeepWorkin
             {
                 return;
             }
-            while (0 <= newValue)
+            if (0 <= newValue && newValue <= 1440)
             {
-                if (1440 < newValue)
-                {
-                    break;
-                }
                 AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes = newValue;
-                break;
             }
         }
 
         void textBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            char keyChar = e.KeyChar;
-            switch (keyChar)
+            switch (e.KeyChar)
             {
                 case '0':
                 case '1':

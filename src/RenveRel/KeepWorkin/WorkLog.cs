@@ -54,28 +54,23 @@ namespace RenveRel.KeepWorkin
             XmlDocument doc = new XmlDocument();
             doc.PreserveWhitespace = false;
 
-            while (!System.IO.Directory.Exists(filePath))
+            if (!System.IO.Directory.Exists(filePath))
             {
                 System.IO.Directory.CreateDirectory(filePath);
             }
-            while (true)
-            {
-                filePath = System.IO.Path.Combine(filePath, month + "." + AppState.ProjectExtension);
+            filePath = System.IO.Path.Combine(filePath, month + "." + AppState.ProjectExtension);
 
-                if (System.IO.File.Exists(filePath))
-                {
-                    doc.Load(filePath);
-                    break;
-                }
-                else
-                {
-                    XmlDeclaration declaration = doc.CreateXmlDeclaration("1.0", "utf-8", null);
-                    XmlElement root = doc.CreateElement(AppState.ProjectExtension);
-                    root.SetAttribute("month", month);
-                    doc.InsertBefore(declaration, doc.DocumentElement);
-                    doc.AppendChild(root);
-                    break;
-                }
+            if (System.IO.File.Exists(filePath))
+            {
+                doc.Load(filePath);
+            }
+            else
+            {
+                XmlDeclaration declaration = doc.CreateXmlDeclaration("1.0", "utf-8", null);
+                XmlElement root = doc.CreateElement(AppState.ProjectExtension);
+                root.SetAttribute("month", month);
+                doc.InsertBefore(declaration, doc.DocumentElement);
+                doc.AppendChild(root);
             }
 
             XmlElement item = doc.CreateElement("it");
