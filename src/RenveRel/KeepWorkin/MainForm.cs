@@ -419,7 +419,7 @@ namespace RenveRel.KeepWorkin
 					textBoxComments.Text = strDefaultComments + "\r\n\r\n" +
 						"Started at: " + wsCurrent.Start.ToShortTimeString() + "\r\n" +
 						"Current time: " + wsCurrent.End.ToShortTimeString() + "\r\n" +
-						"Today worked: " + WorkLog.FormatMinutes( wdToday.ExtraMinutes );
+						"Today worked: " + WorkLog.FormatMinutes( wdToday.TotalMinutes );
 					break;
 				// stop
 				case "2":

@@ -21,13 +21,13 @@ namespace RenveRel.KeepWorkin
 				TreeNode nodeMonth = treeViewSummary.Nodes.Add( strMonth[0] + ": " + strMonth[1] );
 				foreach( ScheduleSettings ssWeek in WorkLog.GroupByWeek( strMonth[2] ) )
 				{
-					TreeNode nodeWeek = nodeMonth.Nodes.Add( "Week " + ssWeek.DayLength + ": " + 
-						WorkLog.FormatMinutes( ssWeek.Interval ) );
+					TreeNode nodeWeek = nodeMonth.Nodes.Add( "Week " + ssWeek.WeekNumber + ": " + 
+						WorkLog.FormatMinutes( ssWeek.TotalMinutes ) );
 					foreach( DailyRecord drDay in ssWeek.Entries )
 					{
-						string strDay = drDay.Date.ToShortDateString() + ": " + WorkLog.FormatMinutes( drDay.ExtraMinutes );
-						if( drDay.WorkMinutes == 2 ) strDay += " vacation " + drDay.Note;
-						if( drDay.WorkMinutes == 3 ) strDay += " sick leave " + drDay.Note;
+						string strDay = drDay.Date.ToShortDateString() + ": " + WorkLog.FormatMinutes( drDay.TotalMinutes );
+						if( drDay.DayType == 2 ) strDay += " vacation " + drDay.Note;
+						if( drDay.DayType == 3 ) strDay += " sick leave " + drDay.Note;
 						TreeNode nodeDay = nodeWeek.Nodes.Add( strDay );
 						foreach( TimeSlot tsPeriod in drDay.Periods )
 						{

@@ -200,7 +200,7 @@ namespace RenveRel.KeepWorkin
 
                 foreach (DailyRecord record in records)
                 {
-                    totalMinutes += record.ExtraMinutes;
+                    totalMinutes += record.TotalMinutes;
                 }
 
                 string[] month = { GetMonthName(fileName.Substring(4, 2)) + " " + fileName.Substring(0, 4), FormatMinutes(totalMinutes), file.ToString() };
@@ -271,15 +271,15 @@ namespace RenveRel.KeepWorkin
                 if (currentWeekInYear != weekInYear)
                 {
                     week = new ScheduleSettings();
-                    week.DayLength = weekInYear;
+                    week.WeekNumber = weekInYear;
                     week.Entries.Add(ts);
-                    week.Interval += ts.ExtraMinutes;
+                    week.TotalMinutes += ts.TotalMinutes;
                 }
                 else
                 {
                     week = (ScheduleSettings)resultArr[resultArr.Count - 1];
                     week.Entries.Add(ts);
-                    week.Interval += ts.ExtraMinutes;
+                    week.TotalMinutes += ts.TotalMinutes;
 
                     resultArr.RemoveAt(resultArr.Count - 1);
                 }
@@ -371,11 +371,11 @@ namespace RenveRel.KeepWorkin
                     array[record.Date.Day] = record;
                 else
                 {
-                    if (record.WorkMinutes == 0)
+                    if (record.DayType == 0)
                     {
                         array[record.Date.Day].Periods.Add(record.Periods[0]);
-                        array[record.Date.Day].WorkMinutes = 1;
-                        array[record.Date.Day].ExtraMinutes += record.ExtraMinutes;
+                        array[record.Date.Day].DayType = 1;
+                        array[record.Date.Day].TotalMinutes += record.TotalMinutes;
                     }
                     else
                         array[record.Date.Day] = record;
@@ -428,8 +428,8 @@ namespace RenveRel.KeepWorkin
 
                     DailyRecord record = new DailyRecord();
                     record.Date = DateTime.Parse(currentParts[0]);
-                    record.ExtraMinutes = totalMinutes;
-                    record.WorkMinutes = 0;
+                    record.TotalMinutes = totalMinutes;
+                    record.DayType = 0;
 
                     TimeSlot period = new TimeSlot();
                     period.Start = DateTime.Parse(timeIn[0] + ":" + timeIn[1]);
@@ -451,11 +451,11 @@ namespace RenveRel.KeepWorkin
 
                     //Approximate the workday length.
                     if (vacationAsWork)
-                        record.ExtraMinutes = workdayLength;
+                        record.TotalMinutes = workdayLength;
                     else
-                        record.ExtraMinutes = 0;
+                        record.TotalMinutes = 0;
 
-                    record.WorkMinutes = 2;
+                    record.DayType = 2;
 
                     if (currentParts.Length > 3)
                         record.Note = currentParts[3];
@@ -469,11 +469,11 @@ namespace RenveRel.KeepWorkin
 
                     //Approximate the workday length.
                     if (sickAsWork)
-                        record.ExtraMinutes = workdayLength;
+                        record.TotalMinutes = workdayLength;
                     else
-                        record.ExtraMinutes = 0;
+                        record.TotalMinutes = 0;
 
-                    record.WorkMinutes = 3;
+                    record.DayType = 3;
 
                     if (currentParts.Length > 3)
                         record.Note = currentParts[3];
@@ -502,7 +502,7 @@ namespace RenveRel.KeepWorkin
 
             TimeSpan res = ev.End.Subtract(ev.Start);
 
-            resultTs.ExtraMinutes = (int)res.TotalMinutes;
+            resultTs.TotalMinutes = (int)res.TotalMinutes;
 
             return resultTs;
         }

@@ -10,10 +10,10 @@ namespace RenveRel.KeepWorkin.DataTypes
 	{
 		#region members
 		private DateTime dtWorkDate;
-		private int nMinsPerDay;
-		private int nBreakMins;
-		private string sFromat;
-		private bool bModePerDay;
+		private int nDayType;
+		private int nTotalMins;
+		private string sNote;
+		private bool bComplete;
 		private ArrayList arrTimerLogDetail;
 		#endregion
 
@@ -27,14 +27,14 @@ namespace RenveRel.KeepWorkin.DataTypes
 		#region properties
 		public bool IsComplete
 		{
-			get { return bModePerDay; }
-			set { bModePerDay = value; }
+			get { return bComplete; }
+			set { bComplete = value; }
 		}
 
 		public string Note
 		{
-			get { return sFromat; }
-			set { sFromat = value; }
+			get { return sNote; }
+			set { sNote = value; }
 		}
 
 		public DateTime Date
@@ -43,16 +43,16 @@ namespace RenveRel.KeepWorkin.DataTypes
 			set { dtWorkDate = value; }
 		}
 
-		public int WorkMinutes
+		public int DayType
 		{
-			get { return nMinsPerDay; }
-			set { nMinsPerDay = value; }
+			get { return nDayType; }
+			set { nDayType = value; }
 		}
 
-		public int ExtraMinutes
+		public int TotalMinutes
 		{
-			get { return nBreakMins; }
-			set { nBreakMins = value; }
+			get { return nTotalMins; }
+			set { nTotalMins = value; }
 		}
 
 		public ArrayList Periods

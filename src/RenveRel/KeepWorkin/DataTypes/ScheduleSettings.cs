@@ -4,9 +4,9 @@ namespace RenveRel.KeepWorkin.DataTypes
 {
 	public class ScheduleSettings
 	{
-		private int nMinsPerDay;
-		private int nBreakMins;
-		private bool bModePerDay;
+		private int nWeekNumber;
+		private int nTotalMins;
+		private bool bActive;
 		private ArrayList arrDay;
 
 
@@ -24,20 +24,20 @@ namespace RenveRel.KeepWorkin.DataTypes
 
 		public bool IsActive
 		{
-			get { return bModePerDay; }
-			set { bModePerDay = value; }
+			get { return bActive; }
+			set { bActive = value; }
 		}
 
-		public int DayLength
+		public int WeekNumber
 		{
-			get { return nMinsPerDay; }
-			set { nMinsPerDay = value; }
+			get { return nWeekNumber; }
+			set { nWeekNumber = value; }
 		}
 
-		public int Interval
+		public int TotalMinutes
 		{
-			get { return nBreakMins; }
-			set { nBreakMins = value; }
+			get { return nTotalMins; }
+			set { nTotalMins = value; }
 		}
 		#endregion
 	} // end of class

@@ -9,7 +9,7 @@ namespace RenveRel.KeepWorkin.DataTypes
 	{
 		private DateTime dtFromTime;
 		private DateTime dtToTime;
-		private string sProjectID;
+		private string sTitle;
 	    private string sComment;
 
 		public DateTime Start
@@ -32,8 +32,8 @@ namespace RenveRel.KeepWorkin.DataTypes
 
 		public string Title
 		{
-			get{ return sProjectID; }
-			set{ sProjectID = value; }
+			get{ return sTitle; }
+			set{ sTitle = value; }
 		}
 	} // end of class
 } // end of namespace
