@@ -103,7 +103,7 @@ namespace RenveRel.KeepWorkin.Tests
             Field<TextBox>(projects, "textBoxName").Text = "Site";
             Handle(projects, "menuAdd_Click");
             AppState.PendingProjects.GetAt(0).BreakMinutes = 30;
-            AppState.TipIndex = 1;
+            AppState.ProjectIndex = 1;
 
             OptionsForm options = new OptionsForm();
             Field<TextBox>(options, "textBoxHours").Text = "300";

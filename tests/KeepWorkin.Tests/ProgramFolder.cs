@@ -57,10 +57,10 @@ namespace RenveRel.KeepWorkin.Tests
                 Directory.Delete(InFolder(AppState.DataFolderName), true);
             AppState.Projects = null;
             AppState.PendingProjects = null;
-            AppState.ArchivedProjects = null;
-            AppState.TipIndex = 0;
+            AppState.EditedProjects = null;
+            AppState.ProjectIndex = 0;
             AppState.UseLegacyFiles = false;
-            AppState.ShowTips = true;
+            AppState.IsSingleInput = true;
         }
     }
 }

@@ -13,9 +13,9 @@ namespace RenveRel.KeepWorkin
 		#region fields
 		internal static DataTypes.ProjectList Projects;
 		internal static DataTypes.ProjectList PendingProjects;
-		internal static DataTypes.ProjectList ArchivedProjects;
+		internal static DataTypes.ProjectList EditedProjects;
 		internal static string[] TipLines;
-		internal static int TipIndex;
+		internal static int ProjectIndex;
 		internal static bool IsBusy;
 		internal static string LastMessage;
 		#endregion
@@ -35,7 +35,7 @@ namespace RenveRel.KeepWorkin
 		internal static string ProjectExtension = "kwk";
 		internal static string AppDirectory = Path.GetDirectoryName(
 			System.Reflection.Assembly.GetExecutingAssembly().Location);
-		internal static bool ShowTips = true;
+		internal static bool IsSingleInput = true;
 		#endregion
 
 		#region delegates, events and misc

@@ -522,7 +522,7 @@ namespace RenveRel.KeepWorkin
 		private void menuSingleEntry_Click(object sender, EventArgs e)
 		{
 			if( menuSingleEntry.Checked ) return;
-			AppState.ShowTips = true;
+			AppState.IsSingleInput = true;
 			menuContinuous.Checked = false;
 			menuSingleEntry.Checked = true;
 			menuApply.Text = "Apply";
@@ -530,7 +530,7 @@ namespace RenveRel.KeepWorkin
 		private void menuContinuous_Click(object sender, EventArgs e)
 		{
 			if( menuContinuous.Checked ) return;
-			AppState.ShowTips = false;
+			AppState.IsSingleInput = false;
 			menuSingleEntry.Checked = false;
 			menuContinuous.Checked = true;
 			menuApply.Text = "Save";
@@ -579,7 +579,7 @@ namespace RenveRel.KeepWorkin
 				strComments );
 			
 			// single input -> quit the application
-			if( AppState.ShowTips )
+			if( AppState.IsSingleInput )
 			{
 				Application.Exit();
 				return;

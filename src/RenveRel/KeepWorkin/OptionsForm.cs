@@ -313,26 +313,26 @@ namespace RenveRel.KeepWorkin
         {
             if (AppState.UseLegacyFiles)
             {
-                AppState.CopyProjects(AppState.PendingProjects, ref AppState.ArchivedProjects);
+                AppState.CopyProjects(AppState.PendingProjects, ref AppState.EditedProjects);
             }
             else
             {
-                AppState.CopyProjects(AppState.Projects, ref AppState.ArchivedProjects);
+                AppState.CopyProjects(AppState.Projects, ref AppState.EditedProjects);
             }
-            if (AppState.ArchivedProjects.Count == 0)
+            if (AppState.EditedProjects.Count == 0)
             {
                 return;
             }
-            for (int i = 0; i < AppState.ArchivedProjects.Count; ++i)
+            for (int i = 0; i < AppState.EditedProjects.Count; ++i)
             {
-                this.comboBoxProject.Items.Add(AppState.ArchivedProjects.GetAt(i).Name);
+                this.comboBoxProject.Items.Add(AppState.EditedProjects.GetAt(i).Name);
             }
             Microsoft.WindowsCE.Forms.InputModeEditor.SetInputMode(this.textBoxProjectId, Microsoft.WindowsCE.Forms.InputMode.Numeric);
             Microsoft.WindowsCE.Forms.InputModeEditor.SetInputMode(this.textBoxHours, Microsoft.WindowsCE.Forms.InputMode.Numeric);
             Microsoft.WindowsCE.Forms.InputModeEditor.SetInputMode(this.textBoxBreak, Microsoft.WindowsCE.Forms.InputMode.Numeric);
             if (AppState.UseLegacyFiles)
             {
-                this.comboBoxProject.SelectedIndex = AppState.TipIndex;
+                this.comboBoxProject.SelectedIndex = AppState.ProjectIndex;
             }
             else
             {
@@ -344,7 +344,7 @@ namespace RenveRel.KeepWorkin
 
         private void menuItem2_Click(object sender, System.EventArgs e)
         {
-            AppState.ReleaseProjects(ref AppState.ArchivedProjects);
+            AppState.ReleaseProjects(ref AppState.EditedProjects);
             this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
         }
 
@@ -353,23 +353,23 @@ namespace RenveRel.KeepWorkin
             if (AppState.UseLegacyFiles)
             {
                 AppState.ReleaseProjects(ref AppState.PendingProjects);
-                AppState.CopyProjects(AppState.ArchivedProjects, ref AppState.PendingProjects);
+                AppState.CopyProjects(AppState.EditedProjects, ref AppState.PendingProjects);
             }
             else
             {
                 AppState.ReleaseProjects(ref AppState.Projects);
-                AppState.CopyProjects(AppState.ArchivedProjects, ref AppState.Projects);
+                AppState.CopyProjects(AppState.EditedProjects, ref AppState.Projects);
                 AppState.SaveProjects(AppState.Projects);
             }
-            AppState.ReleaseProjects(ref AppState.ArchivedProjects);
+            AppState.ReleaseProjects(ref AppState.EditedProjects);
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
         }
 
         void comboBoxProject_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            this.textBoxProjectId.Text = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).Id;
-            this.textBoxHours.Text = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay.ToString();
-            if (AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsSickAsWork)
+            this.textBoxProjectId.Text = AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).Id;
+            this.textBoxHours.Text = AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay.ToString();
+            if (AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsSickAsWork)
             {
                 this.checkBoxSick.Checked = true;
             }
@@ -377,7 +377,7 @@ namespace RenveRel.KeepWorkin
             {
                 this.checkBoxSick.Checked = false;
             }
-            if (AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsVacationAsWork)
+            if (AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsVacationAsWork)
             {
                 this.checkBoxVacation.Checked = true;
             }
@@ -385,8 +385,8 @@ namespace RenveRel.KeepWorkin
             {
                 this.checkBoxVacation.Checked = false;
             }
-            this.textBoxBreak.Text = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
-            this.comboBoxBreakType.SelectedIndex = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType;
+            this.textBoxBreak.Text = AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
+            this.comboBoxBreakType.SelectedIndex = AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType;
         }
 
         void comboBoxBreakType_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -396,18 +396,18 @@ namespace RenveRel.KeepWorkin
                 this.labelBreak1.Enabled = true;
                 this.labelBreak2.Enabled = true;
                 this.textBoxBreak.Enabled = true;
-                this.textBoxBreak.Text = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
+                this.textBoxBreak.Text = AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
             }
             else
             {
                 this.labelBreak1.Enabled = false;
                 this.labelBreak2.Enabled = false;
                 this.textBoxBreak.Enabled = false;
-                this.textBoxBreak.Text = AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
+                this.textBoxBreak.Text = AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes.ToString();
             }
             if (0 <= this.comboBoxProject.SelectedIndex)
             {
-                AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType = this.comboBoxBreakType.SelectedIndex;
+                AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakType = this.comboBoxBreakType.SelectedIndex;
             }
         }
 
@@ -417,7 +417,7 @@ namespace RenveRel.KeepWorkin
             {
                 return;
             }
-            AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsSickAsWork = this.checkBoxSick.Checked;
+            AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsSickAsWork = this.checkBoxSick.Checked;
         }
 
         void checkBoxVacation_CheckStateChanged(object sender, System.EventArgs e)
@@ -426,14 +426,14 @@ namespace RenveRel.KeepWorkin
             {
                 return;
             }
-            AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsVacationAsWork = this.checkBoxVacation.Checked;
+            AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).IsVacationAsWork = this.checkBoxVacation.Checked;
         }
 
         void textBoxProjectId_TextChanged(object sender, System.EventArgs e)
         {
             if (4 == this.textBoxProjectId.Text.Length)
             {
-                AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).Id = this.textBoxProjectId.Text;
+                AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).Id = this.textBoxProjectId.Text;
             }
         }
 
@@ -450,7 +450,7 @@ namespace RenveRel.KeepWorkin
             }
             if (0 <= newValue && newValue <= 1440)
             {
-                AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay = newValue;
+                AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).MinutesPerDay = newValue;
             }
         }
 
@@ -467,7 +467,7 @@ namespace RenveRel.KeepWorkin
             }
             if (0 <= newValue && newValue <= 1440)
             {
-                AppState.ArchivedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes = newValue;
+                AppState.EditedProjects.GetAt(this.comboBoxProject.SelectedIndex).BreakMinutes = newValue;
             }
         }
 

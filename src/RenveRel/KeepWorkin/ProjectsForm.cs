@@ -152,16 +152,16 @@ namespace RenveRel.KeepWorkin
 			listBoxProjects.SelectedIndex = listBoxProjects.Items.Count - 1;
 		}
 		
-		// OptionsForm edits the pending project at TipIndex
+		// OptionsForm edits the pending project at ProjectIndex
 		private void menuSettings_Click( object sender, EventArgs e )
 		{
 			if( listBoxProjects.SelectedIndex < 0 ) return;
 			
-			AppState.TipIndex = listBoxProjects.SelectedIndex;
+			AppState.ProjectIndex = listBoxProjects.SelectedIndex;
 			Form fOptions = new OptionsForm();
 			fOptions.ShowDialog();
 			LoadProjects();
-			listBoxProjects.SelectedIndex = AppState.TipIndex;
+			listBoxProjects.SelectedIndex = AppState.ProjectIndex;
 		}
 		
 		private void menuRemove_Click( object sender, EventArgs e )
