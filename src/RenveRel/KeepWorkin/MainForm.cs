@@ -640,21 +640,21 @@ namespace RenveRel.KeepWorkin
 					, "Data Conversion", MessageBoxButtons.OKCancel, MessageBoxIcon.Information,
 					MessageBoxDefaultButton.Button1 ) == DialogResult.OK )
 				{
-					for( int dayCount = 0; dayCount < pathList.Length; dayCount++ )
+					for( int fileIndex = 0; fileIndex < pathList.Length; fileIndex++ )
 					{					
-						if( pathList[dayCount] == "" ) continue;
+						if( pathList[fileIndex] == "" ) continue;
 						
 						// move "KeepWorkin.config" for old data storing
-						if( pathList[dayCount].EndsWith( "KeepWorkin.config" ) )	
+						if( pathList[fileIndex].EndsWith( "KeepWorkin.config" ) )	
 						{
-							File.Move( pathList[dayCount], 
+							File.Move( pathList[fileIndex], 
 								Path.Combine( savePath, "KeepWorkin.config" ) );
 							continue;
 						}
 						
 						XmlDocument XmlMonth = new XmlDocument();
 						XmlMonth.XmlResolver = null;
-						string strFile = Path.GetFileName( pathList[dayCount] );
+						string strFile = Path.GetFileName( pathList[fileIndex] );
 						string strMonth = strFile.Substring(3, 4) + strFile.Substring(7, 2);
 						string tmp = Path.Combine( AppState.AppDirectory, 
 							AppState.DataFolderName );
@@ -676,7 +676,7 @@ namespace RenveRel.KeepWorkin
 							XmlMonth.AppendChild( xRootMonth );
 						}
 						
-						using( StreamReader openFile = File.OpenText( pathList[dayCount] ) )
+						using( StreamReader openFile = File.OpenText( pathList[fileIndex] ) )
 						{				
 							string tmpLine;
 							while( ( tmpLine = openFile.ReadLine() ) != null )
@@ -697,7 +697,7 @@ namespace RenveRel.KeepWorkin
 							}
 						}
 						XmlMonth.Save( tmp );
-						File.Move( pathList[dayCount], 
+						File.Move( pathList[fileIndex], 
 							Path.Combine( savePath, strFile ) );
 					}
 					
