@@ -203,7 +203,7 @@ namespace RenveRel.KeepWorkin
                     totalMinutes += record.TotalMinutes;
                 }
 
-                string[] month = { GetMonthName(fileName.Substring(4, 2)) + " " + fileName.Substring(0, 4), FormatMinutes(totalMinutes), file.ToString() };
+                string[] month = { GetMonthName(fileName.Substring(4, 2)) + " " + fileName.Substring(0, 4), FormatMinutes(totalMinutes), file };
                 months.Add(month);
 
             }
@@ -489,13 +489,13 @@ namespace RenveRel.KeepWorkin
             return recordsArr;
         }
 
-        public static DailyRecord CreateRecord(String[] tempLine1, DateTime nowTime)
+        public static DailyRecord CreateRecord(String[] lastRecord, DateTime nowTime)
         {
 
             DailyRecord resultTs = new DailyRecord();
             TimeSlot ev = new TimeSlot();
 
-            ev.Start = DateTime.Parse(tempLine1[1].Replace('-', ':'));
+            ev.Start = DateTime.Parse(lastRecord[1].Replace('-', ':'));
             ev.End = nowTime;
 
             resultTs.Periods.Add(ev);
