@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Collections;
-using System.Reflection;
 using System.Xml;
 using RenveRel.KeepWorkin.DataTypes;
 
