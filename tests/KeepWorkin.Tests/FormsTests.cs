@@ -116,5 +116,26 @@ namespace RenveRel.KeepWorkin.Tests
             Assert.Equal(0, AppState.PendingProjects.GetAt(0).MinutesPerDay);
             Assert.Equal(1, AppState.Projects.Count);
         }
+
+        [Fact]
+        public void ProSettingsReleasesTheOptionsFormWhenItIsDone()
+        {
+            AppState.UseLegacyFiles = true;
+            ProjectsForm projects = new ProjectsForm();
+            Form options = null;
+            EventHandler done = (sender, e) =>
+            {
+                if (options != null) return;
+                options = Application.OpenForms["OptionsForm"];
+                if (options != null) Handle(options, "menuItem1_Click");
+            };
+            Application.DoEvents(); // takes the quit that an earlier Apply left, or ShowDialog ends at once
+            Application.Idle += done;
+
+            Handle(projects, "menuSettings_Click");
+            Application.Idle -= done;
+
+            Assert.True(options.IsDisposed);
+        }
     }
 }

@@ -23,6 +23,22 @@ namespace RenveRel.KeepWorkin.Tests
         }
 
         [Fact]
+        public void StartWithAnEmptyTipsFileShowsTheTipsMessageInsteadOfATip()
+        {
+            string tips = File.ReadAllText(InFolder("Tips.txt"));
+            File.WriteAllText(InFolder("Tips.txt"), "");
+            try
+            {
+                MainForm form = new MainForm();
+                Assert.Equal("Leave your comments here...\r\n\r\nTips data base (Tips.txt) was not found!", Field<TextBox>(form, "textBoxComments").Text);
+            }
+            finally
+            {
+                File.WriteAllText(InFolder("Tips.txt"), tips);
+            }
+        }
+
+        [Fact]
         public void StartKeepsAProjectFileItCannotReadAndUsesTheDefaultProject()
         {
             string unreadable = "<projects><project><name>Site</name></project></projects>";

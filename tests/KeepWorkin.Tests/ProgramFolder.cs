@@ -49,7 +49,7 @@ namespace RenveRel.KeepWorkin.Tests
 
         private static void Reset()
         {
-            foreach (string file in new[] { AppState.ProjectFileName, AppState.ProjectsFileName, "pro.key" })
+            foreach (string file in new[] { AppState.ProjectFileName, AppState.ProjectsFileName, "pro.key", "KeepWorkin.config" })
                 File.Delete(InFolder(file));
             foreach (string file in Directory.GetFiles(AppState.AppDirectory, "wdb*.txt"))
                 File.Delete(file);

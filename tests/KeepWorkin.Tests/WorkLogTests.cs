@@ -61,5 +61,16 @@ namespace RenveRel.KeepWorkin.Tests
 
             Assert.Equal(new[] { "2026-03-10|09-30|0|a¦b", "2026-03-10|00-00|2" }, File.ReadAllLines(InFolder("wdb202603.txt")));
         }
+
+        [Fact]
+        public void AppConfigSettingsShowASettingOnceItIsSaved()
+        {
+            File.WriteAllText(InFolder("KeepWorkin.config"), "<configuration><appSettings><add key=\"hours\" value=\"480\"/></appSettings></configuration>");
+            Assert.Equal("480", AppConfig.Settings["hours"]);
+
+            AppConfig.SaveSetting("hours", "450");
+
+            Assert.Equal("450", AppConfig.Settings["hours"]);
+        }
     }
 }

@@ -83,6 +83,7 @@ namespace RenveRel.KeepWorkin
 			}
 
 			xDoc.Save(strPath);
+			nvcSettings = null;
 		} // end of method
 	} // end of class
 } // end of namespace

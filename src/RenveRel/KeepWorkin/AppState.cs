@@ -66,6 +66,9 @@ namespace RenveRel.KeepWorkin
 					}
 				}
 				
+				if(intLine == 0)
+					return strError;
+
 				//generate random number
 				intRandom = randNum.Next(1, intLine + 1);
 

@@ -160,6 +160,7 @@ namespace RenveRel.KeepWorkin
 			AppState.ProjectIndex = listBoxProjects.SelectedIndex;
 			Form fOptions = new OptionsForm();
 			fOptions.ShowDialog();
+			fOptions.Dispose();
 			LoadProjects();
 			listBoxProjects.SelectedIndex = AppState.ProjectIndex;
 		}
